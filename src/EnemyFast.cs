@@ -28,6 +28,7 @@ public class EnemyFast : Enemy {
 	}
 
 	protected override void OnCollisionEnter(Collision col){
+		base.OnCollisionEnter (col);
 		if (col.gameObject.tag == "tankkiAmmus") {
 			
 			enemyHealth--;

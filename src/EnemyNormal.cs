@@ -25,6 +25,7 @@ public class EnemyNormal : Enemy {
 		base.Update ();
 	}
 		protected override void OnCollisionEnter(Collision col){
+		base.OnCollisionEnter (col);
 		if (col.gameObject.tag == "tankkiAmmus") {
 			
 			enemyHealth--;

@@ -24,6 +24,7 @@ public class EnemyStrong : Enemy {
 		 base.Update ();
 	}
 		protected override void OnCollisionEnter(Collision col){
+		base.OnCollisionEnter (col);
 		if (col.gameObject.tag == "tankkiAmmus") {
 			
 			enemyHealth--;

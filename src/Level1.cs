@@ -49,10 +49,12 @@ public class Level1 : GameController {
 	// Use this for initialization
 	protected override void Start () {
 		Application.UnloadLevel ("StartMenu");
+		base.Start ();
 	}
 	
 	// Update is called once per frame
 	protected override void Update () {
+		base.Update ();
 		// Normal tanks respawn only while more than 2 remain, so at most 3 more follow the first
 		// three and 5 die in all.
 		if (Enemy.normalDead == true && Enemy.amountEnemyNormal > 2) {

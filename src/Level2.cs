@@ -41,10 +41,12 @@ public class Level2 : GameController {
 
 		// Use this for initialization
 		protected override void Start () {
+			base.Start ();
 	}
 
 	// Update is called once per frame
 	protected override void Update () {
+		base.Update ();
 		// Same respawn limits as Level1: more than 2 normal left, and at least 1 fast or strong.
 		if (Enemy.normalDead == true && Enemy.amountEnemyNormal > 2) {
 			RandomEnemySpawnPos();

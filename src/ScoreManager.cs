@@ -150,6 +150,7 @@ public class ScoreManager : MonoBehaviour
     public void Save(string name)
     {
         Init();
+        Load(levelFile);
         currentPlayer = name;
         // Reusing a name overwrites that name's entry in memory; the file merge then keeps the
         // lower time.
