@@ -16,7 +16,7 @@ namespace UnityEngine
 		{
 			internal MonoBehaviour owner;
 			internal string method;
-			internal float next, rate;
+			internal double next, rate;
 		}
 
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
@@ -41,7 +41,7 @@ namespace UnityEngine
 		{
 			frame++;
 			Input.Hold (keys);
-			Time.time += 0.02f * Time.timeScale;
+			Time.now += 0.02 * Time.timeScale;
 			if (Input.GetKeyDown ("return") && Button.selected != null && Shown (Button.selected)) {
 				Button.selected.onClick.Invoke ();
 			}
@@ -53,11 +53,11 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in behaviours.Where (b => b.started && Runs (b))) {
 				Call (b, "Update", null);
 			}
-			foreach (Invoke i in invokes.ToArray ().Where (i => Time.time >= i.next)) {
+			foreach (Invoke i in invokes.ToArray ().Where (i => Time.Reached (i.next))) {
 				i.next += i.rate;
 				Call (i.owner, i.method, null);
 			}
-			foreach (Coroutine c in coroutines.ToArray ().Where (c => !c.done && frame >= c.wakeFrame && Time.time >= c.wakeTime)) {
+			foreach (Coroutine c in coroutines.ToArray ().Where (c => !c.done && frame >= c.wakeFrame && Time.Reached (c.wakeTime))) {
 				Step (c);
 			}
 			coroutines.RemoveAll (c => c.done);
@@ -140,7 +140,7 @@ namespace UnityEngine
 				c.done = true;
 			}
 			c.wakeFrame = frame + 1;
-			c.wakeTime = c.done || !(c.routine.Current is WaitForSeconds wait) ? 0f : Time.time + wait.seconds;
+			c.wakeTime = c.done || !(c.routine.Current is WaitForSeconds wait) ? 0.0 : Time.now + wait.seconds;
 		}
 
 		internal static GameObject Copy (GameObject original, Transform parent)
@@ -197,9 +197,14 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get; internal set; }
+		internal static double now;
+
+		public static float time => (float)now;
 
 		public static float timeScale { get; set; } = 1f;
+
+		/// <summary>Whether that moment has come, by whole frames of 0.02 s.</summary>
+		internal static bool Reached (double moment) => now >= moment - 1e-6;
 	}
 
 	public enum KeyCode

@@ -32,21 +32,21 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A clip that plays once from the object's start and sends its end event message to the object.</summary>
+	/// <summary>A clip that plays once from the moment the object appears and sends its end event message to the object.</summary>
 	public class Animation : MonoBehaviour
 	{
 		public float length = 0.5f;
 		public string endMessage;
-		float end;
+		double end;
 
-		void Start ()
+		void Awake ()
 		{
-			end = Time.time + length;
+			end = Time.now + length;
 		}
 
 		void Update ()
 		{
-			if (Time.time >= end) {
+			if (Time.Reached (end)) {
 				enabled = false;
 				SendMessage (endMessage);
 			}

@@ -176,7 +176,7 @@ namespace UnityEngine
 
 		public void InvokeRepeating (string methodName, float time, float repeatRate)
 		{
-			Engine.invokes.Add (new Engine.Invoke { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
+			Engine.invokes.Add (new Engine.Invoke { owner = this, method = methodName, next = Time.now + time, rate = repeatRate });
 		}
 	}
 
@@ -186,7 +186,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string name;
 		internal int wakeFrame;
-		internal float wakeTime;
+		internal double wakeTime;
 		internal bool done;
 	}
 
