@@ -70,7 +70,10 @@ public static class Program
 		foreach (Renderer r in Find<Renderer> ().Where (r => r.enabled)) {
 			screen.AppendLine ($"{r.name} {r.transform.position}");
 		}
-		screen.AppendLine (string.Join (" ", Find<Button> ().Where (Engine.Shown).Select (b => $"[{b.name}]")));
+		string buttons = string.Join (" ", Find<Button> ().Where (Engine.Shown).Select (b => $"[{b.name}]"));
+		if (buttons.Length > 0) {
+			screen.AppendLine (buttons);
+		}
 		foreach (var row in Find<Text> ().Where (Engine.Shown).GroupBy (t => t.transform.parent ?? t.transform)) {
 			Transform root = row.Key;
 			while (root.parent != null) {
