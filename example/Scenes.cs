@@ -161,7 +161,8 @@ public static class Scenes
 
 	static void Level (bool second)
 	{
-		GameController game = second ? new GameObject ("GameController").AddComponent<Level2> () : new GameObject ("GameController").AddComponent<Level1> ();
+		GameObject controller = new GameObject ("GameController");
+		GameController game = second ? controller.AddComponent<Level2> () : controller.AddComponent<Level1> ();
 		AudioSource shouts = Sound ("VictoryShouts");
 		if (game is Level2 level2) {
 			level2.victoryShouts = shouts;

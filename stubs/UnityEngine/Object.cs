@@ -128,8 +128,6 @@ namespace UnityEngine
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public string tag => gameObject.tag;
-
 		public bool enabled { get; set; } = true;
 
 		public T GetComponent<T> ()
