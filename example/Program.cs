@@ -1,6 +1,6 @@
 // The host's part: starts the game at the start menu, runs frames from the commands on standard
 // input and prints a text screen after each, until input ends or the game quits.
-//   N [KEY ...]   run N frames of 0.02 s holding those keys (up down left right escape return p y n Fire1)
+//   N [KEY ...]   run N frames of 0.02 s holding those keys (up down left right a d w s escape return p y n Fire1)
 //   click NAME    click the enabled button on the shown object NAME
 //   type TEXT     put TEXT into the scene's input field
 using System;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Stores best times as name:time pairs joined by commas in one line of text, keeping the lowest
@@ -61,9 +62,9 @@ public class ConvertDictionary
         StringBuilder b = new StringBuilder();
         foreach (KeyValuePair<string, float> pair in d)
         {
-            // The float goes through the current culture, and float.Parse reads it back the same
-            // way; a comma decimal mark or a colon or comma in a name would break the pairing.
-            b.Append(pair.Key).Append(':').Append(pair.Value).Append( ',' );
+            // The float is written with a point in every culture, and GetDict reads it back the same
+            // way; a colon or comma in a name would break the pairing.
+            b.Append(pair.Key).Append(':').Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append( ',' );
         }
         string dictionaryString = b.ToString();
         // Removes only the trailing separator; an empty dictionary gives an empty string.
@@ -86,7 +87,7 @@ public class ConvertDictionary
             var key = parts[i];
             // An odd number of parts throws IndexOutOfRangeException here.
             var valueString = parts[i + 1];
-            var value = float.Parse(valueString);
+            var value = float.Parse(valueString, CultureInfo.InvariantCulture);
 
             // Vaihtaa highscorean, jos tulos parempi
             if (stringGenerator.ContainsKey(key))
@@ -102,8 +103,8 @@ public class ConvertDictionary
                 stringGenerator.Add(key, value);
             }
         }
-        // Jos tuloksia on yli viisi, poistaa suurimman tuloksen
-        if (stringGenerator.Count > 5)
+        // Jos tuloksia on yli viisi, poistaa suurimmat tulokset, kunnes jäljellä on viisi
+        while (stringGenerator.Count > 5)
         {
             string mostHighestValueKeyFromDictionary = stringGenerator.OrderByDescending(kvp => kvp.Value).First().Key;
             stringGenerator.Remove(mostHighestValueKeyFromDictionary);

@@ -5,6 +5,7 @@ public class Level1 : GameController {
 
 	public AudioSource victoryShouts;
 	public float startTime;
+	bool roundOver;
 
 	/// <summary>
 	/// Scene index 1 is this level; the counters must be reset here because the statics outlive the
@@ -81,14 +82,15 @@ public class Level1 : GameController {
 			victoryShouts.Play();
 		}
 		
-		// Runs every frame while true, so several WaitBeforeQuit coroutines can start before the
-		// scene loads.
-		if (FindObjectOfType<Player> ().playerLives <= 0 || Input.GetKey ("escape") || FindObjectOfType<BaseScript>().destroyed) {
+		// Only the first of the round's ends starts its coroutine, once. The base is read through
+		// tukikohta, since FindObjectOfType misses it while the shield stands in for it.
+		if (!roundOver && (FindObjectOfType<Player> ().playerLives <= 0 || Input.GetKey ("escape") || tukikohta.GetComponent<BaseScript>().destroyed)) {
+			roundOver = true;
 			StartCoroutine ("WaitBeforeQuit");
 		}
 		
-		// Also runs each frame, so Victory and WaitBeforeQuit may both be started.
-		if (Enemy.allDead) {
+		if (!roundOver && Enemy.allDead) {
+			roundOver = true;
 			StartCoroutine ("Victory");
 		}
 		

@@ -5,6 +5,7 @@ public class Level2 : GameController {
 
 	public AudioSource victoryShouts;
 	public float startTime;
+	bool roundOver;
 		
 		/// <summary>
 		/// Same setup as Level1, keyed to scene index 2.
@@ -72,12 +73,15 @@ public class Level2 : GameController {
 			victoryShouts.Play();
 		}
 		
-		// Started every frame while true, so more than one coroutine can run.
-		if (FindObjectOfType<Player> ().playerLives <= 0 || Input.GetKey ("escape") || FindObjectOfType<BaseScript>().destroyed) {
+		// Only the first of the round's ends starts its coroutine, once; the base is read through
+		// tukikohta, as in Level1.
+		if (!roundOver && (FindObjectOfType<Player> ().playerLives <= 0 || Input.GetKey ("escape") || tukikohta.GetComponent<BaseScript>().destroyed)) {
+			roundOver = true;
 			StartCoroutine ("WaitBeforeQuit");
 		}
 		
-		if (Enemy.allDead) {
+		if (!roundOver && Enemy.allDead) {
+			roundOver = true;
 			StartCoroutine ("Victory");
 		}
 		

@@ -66,9 +66,9 @@ public class Player : MonoBehaviour
             GetComponent<Rigidbody>().velocity = new Vector3(move * maxSpeed, 0, 0);
 
 
-            // Vertical input is read only when neither horizontal arrow key is held, so the tank
-            // never moves diagonally; this velocity overwrites the horizontal one set above.
-            if (!Input.GetKey(KeyCode.RightArrow) && !Input.GetKey(KeyCode.LeftArrow))
+            // Vertical input is read only when there is no horizontal input, so the tank never
+            // moves diagonally; this velocity overwrites the horizontal one set above.
+            if (Input.GetAxisRaw("Horizontal") == 0)
             {
                 float moveY = Input.GetAxis("Vertical");
 

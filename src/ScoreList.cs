@@ -18,6 +18,7 @@ public class ScoreList : MonoBehaviour
     public bool victory;
     public bool isPlaying = false;
     public bool isDestroyed = false;
+    private bool leaving = false;
 
     private void Awake()
     {
@@ -77,15 +78,16 @@ public class ScoreList : MonoBehaviour
 
     void Update()
     {
-        // Held escape starts a new fade coroutine on every frame it is down; each one lowers the
-        // same volume.
-        if (victory && Input.GetKey("escape"))
+        // Escape starts one fade, however long it is held.
+        if (victory && Input.GetKey("escape") && !leaving)
         {
+            leaving = true;
             StartCoroutine(FadeOutAndLoadStartMenu());
 
         }
-        else if (!victory && Input.GetKey("escape"))
+        else if (!victory && Input.GetKey("escape") && !leaving)
         {
+            leaving = true;
             StartCoroutine(FadeLossAndLoadStartMenu());
 
         }

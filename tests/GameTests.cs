@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -79,6 +80,8 @@ public class GameTests : Play
 		Assert.Equal ("right", tank.facingDir);
 		Assert.Equal (start.x + 4f, tank.transform.position.x, 2);
 		Assert.Equal (start.z, tank.transform.position.z);
+		Run ("10 d");
+		Assert.Equal (start.x + 6f, tank.transform.position.x, 2);
 		Run ("10 up", "1 Fire1", "1 Fire1");
 		Assert.Equal (start.z + 2f, tank.transform.position.z, 2);
 		PlayerBullets shell = Assert.Single (All<PlayerBullets> ());
@@ -219,6 +222,12 @@ public class GameTests : Play
 		Until (() => Powerups ().Length == 1, 1100);
 		Assert.InRange (Time.time - gone, 20f, 20.1f);
 		Assert.Null (tank.transform.Find ("Shield(Clone)"));
+		// A round won while the shield stands in for the base ends 2 s later.
+		Place (game.Powerup3, tank.transform.position);
+		Run ("1");
+		Enemy.allDead = true;
+		Run ("101");
+		Assert.Equal ("Level1Victoryboard", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -276,6 +285,7 @@ public class GameTests : Play
 		Run ("1 escape");
 		Scene ("Scoreboard");
 		Run ("10 escape");
+		Assert.True (Object.FindObjectOfType<ScoreList> ().lossMusic.volume > 0.9f);
 		Scene ("StartMenu");
 	}
 
@@ -309,6 +319,17 @@ public class GameTests : Play
 		cd.ConvertDictionaryAndSave ("scores.txt");
 		Dictionary<string, float> best = cd.ConvertDictionaryAndRead ("scores.txt");
 		Assert.Equal (new[] { "Ann", "Bob", "Cid", "Dee", "Fay" }, best.Keys.OrderBy (k => k));
+
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone ();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		try {
+			cd.ImportDictionary (new Dictionary<string, float> { { "Gus", 4.36f } });
+			cd.ConvertDictionaryAndSave ("scores.txt");
+			Assert.Equal (4.36f, cd.ConvertDictionaryAndRead ("scores.txt")["Gus"]);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

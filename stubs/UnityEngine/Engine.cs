@@ -209,12 +209,10 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		LeftArrow,
-		RightArrow,
 		P
 	}
 
-	/// <summary>Keys and buttons by the engine's names (up, down, left, right, escape, return, p, y, n, Fire1).</summary>
+	/// <summary>Keys and buttons by the engine's names (up, down, left, right, a, d, w, s, escape, return, p, y, n, Fire1).</summary>
 	public static class Input
 	{
 		static HashSet<string> held = new HashSet<string> (), before = new HashSet<string> ();
@@ -235,14 +233,17 @@ namespace UnityEngine
 
 		public static bool GetButtonDown (string buttonName) => GetKeyDown (buttonName);
 
-		/// <summary>-1, 0 or 1 from the arrow keys.</summary>
+		/// <summary>-1, 0 or 1 from the arrow keys or their alternates a, d, s and w.</summary>
 		public static float GetAxis (string axisName)
 		{
 			bool horizontal = axisName == "Horizontal";
-			return (GetKey (horizontal ? "right" : "up") ? 1f : 0f) - (GetKey (horizontal ? "left" : "down") ? 1f : 0f);
+			return (GetKey (horizontal ? "right" : "up") || GetKey (horizontal ? "d" : "w") ? 1f : 0f) - (GetKey (horizontal ? "left" : "down") || GetKey (horizontal ? "a" : "s") ? 1f : 0f);
 		}
 
-		static string Name (KeyCode key) => key == KeyCode.P ? "p" : key == KeyCode.LeftArrow ? "left" : "right";
+		/// <summary>The same as GetAxis: this stand-in does not smooth an axis.</summary>
+		public static float GetAxisRaw (string axisName) => GetAxis (axisName);
+
+		static string Name (KeyCode key) => key.ToString ().ToLowerInvariant ();
 	}
 
 	public static class Random
