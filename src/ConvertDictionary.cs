@@ -76,7 +76,7 @@ public class ConvertDictionary
     // Lista pelaajista ja heidän parhaista tuloksistaan
     private Dictionary<string, float> GetDict(string f)
     {
-        Dictionary<string, float> stringGenerator = new Dictionary<string, float>();
+        Dictionary<string, float> highScores = new Dictionary<string, float>();
         string text = File.ReadAllText(f);
         // Empty entries are dropped, so an empty file gives no pairs and an empty dictionary.
         var parts = text.Split(new[] { ':', ','}, StringSplitOptions.RemoveEmptyEntries);
@@ -90,25 +90,25 @@ public class ConvertDictionary
             var value = float.Parse(valueString, CultureInfo.InvariantCulture);
 
             // Vaihtaa highscorean, jos tulos parempi
-            if (stringGenerator.ContainsKey(key))
+            if (highScores.ContainsKey(key))
             {
                 // Lower time wins: for Ann:40,Ann:35 the value 35 is kept.
-                if(stringGenerator[key] > value)
+                if(highScores[key] > value)
                 {
-                    stringGenerator[key] = value;
+                    highScores[key] = value;
                 }
             }
             else
             {
-                stringGenerator.Add(key, value);
+                highScores.Add(key, value);
             }
         }
         // Jos tuloksia on yli viisi, poistaa suurimmat tulokset, kunnes jäljellä on viisi
-        while (stringGenerator.Count > 5)
+        while (highScores.Count > 5)
         {
-            string mostHighestValueKeyFromDictionary = stringGenerator.OrderByDescending(kvp => kvp.Value).First().Key;
-            stringGenerator.Remove(mostHighestValueKeyFromDictionary);
+            string mostHighestValueKeyFromDictionary = highScores.OrderByDescending(kvp => kvp.Value).First().Key;
+            highScores.Remove(mostHighestValueKeyFromDictionary);
         }
-        return stringGenerator;
+        return highScores;
     }
 }

@@ -35,14 +35,14 @@ public class HighscoreList : MonoBehaviour
 				playerScoreGO.transform.localScale = new Vector3(1, 1, 1);
 				
 				
-				Text playerNameGO = playerScoreGO.transform.Find("Username").GetComponent<Text>();
-				playerNameGO.text = name;
+				Text playerNameText = playerScoreGO.transform.Find("Username").GetComponent<Text>();
+				playerNameText.text = name;
 				
 				
-				Text playerScoreGO2 = playerScoreGO.transform.Find("Score").GetComponent<Text>();
+				Text playerScoreText = playerScoreGO.transform.Find("Score").GetComponent<Text>();
 				// Looks the score up by name only, with no file given, so one name yields one
 				// score.
-				playerScoreGO2.text = scoreManager.GetHighscore(name).ToString();
+				playerScoreText.text = scoreManager.GetHighscore(name).ToString();
 			}
 		}
 		
@@ -55,12 +55,12 @@ public class HighscoreList : MonoBehaviour
 				playerScoreGO.transform.SetParent(transform);
 				playerScoreGO.transform.localScale = new Vector3(1, 1, 1);
 				
-				Text playerNameGO = playerScoreGO.transform.Find("Username").GetComponent<Text>();
-				playerNameGO.text = name;
+				Text playerNameText = playerScoreGO.transform.Find("Username").GetComponent<Text>();
+				playerNameText.text = name;
 				
 				
-				Text playerScoreGO2 = playerScoreGO.transform.Find("Score").GetComponent<Text>();
-				playerScoreGO2.text = scoreManager.GetHighscore(name).ToString();
+				Text playerScoreText = playerScoreGO.transform.Find("Score").GetComponent<Text>();
+				playerScoreText.text = scoreManager.GetHighscore(name).ToString();
 			}
 		}
 	}

@@ -55,15 +55,15 @@ public class ScoreList : MonoBehaviour
 
         // tankin pisteet highscore listaan
         
-        string[] username = scoreManager.GetTankNames();
+        string[] tankNames = scoreManager.GetTankNames();
 
-        foreach (string n in username)
+        foreach (string n in tankNames)
         {
-            GameObject playerScoreEntry2 = Instantiate(playerScoreEntryPrefab);
-            playerScoreEntry2.transform.SetParent(transform);
-            playerScoreEntry2.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            playerScoreEntry2.transform.Find("Username").GetComponent<Text>().text = n;
-            playerScoreEntry2.transform.Find("Score").GetComponent<Text>().text = scoreManager.GetTankScore(n).ToString();
+            GameObject tankScoreEntry = Instantiate(playerScoreEntryPrefab);
+            tankScoreEntry.transform.SetParent(transform);
+            tankScoreEntry.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            tankScoreEntry.transform.Find("Username").GetComponent<Text>().text = n;
+            tankScoreEntry.transform.Find("Score").GetComponent<Text>().text = scoreManager.GetTankScore(n).ToString();
         }
     }
 
