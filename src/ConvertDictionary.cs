@@ -52,8 +52,7 @@ public class ConvertDictionary
 
     public Dictionary<string, float> ConvertDictionaryAndRead(string levelFile)
     {
-        var dictionary = GetDict(levelFile);
-        return dictionary;
+        return GetDict(levelFile);
     }
 
     // String generaattori
@@ -66,10 +65,8 @@ public class ConvertDictionary
             // way; a colon or comma in a name would break the pairing.
             b.Append(pair.Key).Append(':').Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append( ',' );
         }
-        string dictionaryString = b.ToString();
         // Removes only the trailing separator; an empty dictionary gives an empty string.
-        dictionaryString = dictionaryString.TrimEnd(',');
-        return dictionaryString;
+        return b.ToString().TrimEnd(',');
     }
 
     // Highscore Dictionary generaattori

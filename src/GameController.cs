@@ -136,17 +136,17 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator SpawnNormalEnemy(Vector3 pos) {
 		yield return new WaitForSeconds (2);
-		GameObject enemy = Instantiate (EnemyNormal, pos, Quaternion.identity) as GameObject;
+		Instantiate (EnemyNormal, pos, Quaternion.identity);
 	}
 	
 	public virtual IEnumerator SpawnFastEnemy(Vector3 pos) {
 		yield return new WaitForSeconds (5);
-		GameObject enemy = Instantiate (EnemyFast, pos, Quaternion.identity) as GameObject;
+		Instantiate (EnemyFast, pos, Quaternion.identity);
 	}
 	
 	public virtual IEnumerator SpawnStrongEnemy(Vector3 pos) {
 		yield return new WaitForSeconds (5);
-		GameObject enemy = Instantiate (EnemyStrong, pos, Quaternion.identity) as GameObject;
+		Instantiate (EnemyStrong, pos, Quaternion.identity);
 	}
 	
 	/// <summary>

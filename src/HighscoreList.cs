@@ -28,7 +28,7 @@ public class HighscoreList : MonoBehaviour
 			
 			foreach (string name in playerNames)
 			{
-				GameObject playerScoreGO = (GameObject) Instantiate(playerScoreEntryPrefab);
+				GameObject playerScoreGO = Instantiate(playerScoreEntryPrefab);
 				playerScoreGO.transform.SetParent(transform);
 				// Resets the scale after SetParent, since reparenting under a scaled canvas
 				// changes it.
@@ -51,7 +51,7 @@ public class HighscoreList : MonoBehaviour
 			string[] playerNames = scoreManager.GetHighscoreNames ("level2.txt");
 			foreach (string name in playerNames)
 			{
-				GameObject playerScoreGO = (GameObject) Instantiate(playerScoreEntryPrefab);
+				GameObject playerScoreGO = Instantiate(playerScoreEntryPrefab);
 				playerScoreGO.transform.SetParent(transform);
 				playerScoreGO.transform.localScale = new Vector3(1, 1, 1);
 				

@@ -181,7 +181,7 @@ public class Player : MonoBehaviour
 
     void playShield()
     {
-        GameObject shield = (GameObject)Instantiate(ShieldGO);
+        GameObject shield = Instantiate(ShieldGO);
         shield.transform.SetParent(transform);
         shield.transform.position = transform.position;
         shield.GetComponent<ShieldDestroyer>().SendMessage("DestroyShield");
@@ -189,7 +189,7 @@ public class Player : MonoBehaviour
 
     void playTankExplosion()
     {
-        GameObject explosion = (GameObject)GameObject.Instantiate(TankExplosionGO);
+        GameObject explosion = GameObject.Instantiate(TankExplosionGO);
         explosion.transform.position = transform.position;
         // Moves the explosion 12 units along its own z axis.
         explosion.transform.Translate(0f, 0f, -12f);

@@ -46,7 +46,7 @@ public class PlayerBullets : MonoBehaviour
     /// </summary>
     void playExplosion()
     {
-        GameObject Explosion = (GameObject)GameObject.Instantiate(ExplosionGO);
+        GameObject Explosion = GameObject.Instantiate(ExplosionGO);
         if (direction == "right")
         {
             Explosion.transform.position = transform.position;
